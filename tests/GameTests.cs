@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -36,6 +38,24 @@ public class GameTests : Fresh
 
     bool Obtained(string name) => database.getWorldByName("BIRDY VALLEY").getAchievementByName(name)?.obtained
         ?? database.getWorldByName("BUBBLY SEA").getAchievementByName(name).obtained;
+
+    static List<GameObject> Pool(GameObject prefab)
+    {
+        var pool = new List<GameObject>();
+        foreach (Transform t in GameObject.Find(prefab.name + " pool").transform)
+            pool.Add(t.gameObject);
+        return pool;
+    }
+
+    static int Spawned(GameObject prefab) => Pool(prefab).Count(g => g.activeSelf);
+
+    // Holds the camera at a height, out of CameraMovement's hands.
+    static Transform View(float y)
+    {
+        Camera.main.GetComponent<CameraMovement>().enabled = false;
+        Camera.main.transform.position = new Vector3(-0.64f, y, -1);
+        return Camera.main.transform;
+    }
 
     static bool Is(GameObject g, int layer, string state) => g.GetComponent<Animator>().GetCurrentAnimatorStateInfo(layer).IsName(state);
 
@@ -250,5 +270,183 @@ public class GameTests : Fresh
         Find<Text>("AchievementName").text = "";
         popup.achievementAcquired("Alpha");
         Assert.Equal("", Label("AchievementName"));
+    }
+
+    [Fact]
+    public void CameraFollowsThePlayersAboveItsBaseAndNeverGoesBelowIt()
+    {
+        Play(2);
+        Transform view = Camera.main.transform;
+        Assert.Equal(12.875f, Camera.main.orthographicSize, 3);
+        float bottom = 12.875f - 2.95f;
+        Assert.Equal(bottom, view.position.y, 3);
+        foreach (GameObject player in new[] { right, left })
+        {
+            player.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeAll;
+            player.transform.position = new Vector3(0, 20);
+        }
+        Host.Step();
+        Assert.Equal(bottom + 8 * 0.02f, view.position.y, 3);
+        right.transform.position = left.transform.position = new Vector3(0, 5);
+        Host.Step();
+        Assert.Equal(bottom, view.position.y, 3);
+        view.position = new Vector3(-0.64f, 0, -1);
+        Host.Step();
+        Assert.Equal(bottom, view.position.y, 3);
+
+        Host.SetScreen(1000, 1000);
+        Host.Step();
+        Assert.Equal(8.6f, Camera.main.orthographicSize, 3);
+        Host.SetScreen(1920, 1080);
+        Host.Step();
+        Assert.Equal(6.06f, Camera.main.orthographicSize, 3);
+    }
+
+    [Fact]
+    public void BirdsComeFromTheirHeightsAndThePlaneAndShipOnce()
+    {
+        Play(2);
+        GameObject[] birds = Find<SpawnManager>("Spawner").birds;
+        View(35);
+        Host.Step(201);
+        Assert.Equal(new[] { 1, 0, 0, 0 }, birds.Select(Spawned));
+        View(250);
+        Host.Step(180);
+        Assert.Equal(new[] { 2, 1, 1, 1 }, birds.Select(Spawned));
+        Object.Destroy(GameObject.Find("Plane(Clone)"));
+        Object.Destroy(GameObject.Find("Ship(Clone)"));
+        Host.Step(60);
+        Assert.Equal(new[] { 3, 2, 2, 2 }, birds.Select(Spawned));
+        Assert.Null(GameObject.Find("Plane(Clone)"));
+        Assert.Null(GameObject.Find("Ship(Clone)"));
+    }
+
+    [Fact]
+    public void FishComeFromTheirHeights()
+    {
+        Play(1);
+        GameObject[] fish = Find<SpawnManager>("Spawner").birds;
+        View(15);
+        Host.Step(201);
+        Assert.Equal(new[] { 1, 0, 0, 0 }, fish.Select(Spawned));
+        View(700);
+        Host.Step(210);
+        Assert.Equal(new[] { 2, 1, 4, 1 }, fish.Select(Spawned));
+    }
+
+    [Fact]
+    public void PoolsGoRoundAndTheSpawnerRecyclesSceneryCreaturesAndSpikes()
+    {
+        Play(2);
+        var spawner = Find<SpawnManager>("Spawner");
+        Assert.All(spawner.birds, prefab => Assert.Equal(50, Pool(prefab).Count));
+        List<GameObject> pool = Pool(spawner.birds[0]);
+        PoolManager.instance.ReuseObject(spawner.birds[0], new Vector3(5, 1), Quaternion.identity, 0.65f);
+        Assert.True(pool[0].activeSelf);
+        Assert.Equal(-15, pool[0].GetComponentInChildren<SpriteRenderer>().sortingOrder);
+        for (int i = 0; i < 49; i++)
+            PoolManager.instance.ReuseObject(spawner.birds[0], new Vector3(-5, 2), Quaternion.identity, 0.65f);
+        Assert.Equal(5, pool[0].transform.position.x);
+        PoolManager.instance.ReuseObject(spawner.birds[0], new Vector3(-5, 2), Quaternion.identity, 0.65f);
+        Assert.Equal(-5, pool[0].transform.position.x);
+
+        Host.Trigger(spawner.gameObject, pool[1]);
+        Assert.False(pool[1].activeSelf);
+        Camera view = Camera.main;
+        BoxCollider2D[] sides = spawner.GetComponents<BoxCollider2D>();
+        float edge = view.transform.position.x - 5 - view.orthographicSize * view.aspect;
+        Assert.Equal(edge - 28, sides[0].offset.x, 3);
+        Transform clouds = GameObject.Find("Clouds(Clone)").transform;
+        Host.Trigger(spawner.gameObject, clouds.gameObject);
+        Assert.Contains(clouds.position.x, new[] { sides[0].offset.x + 28, sides[1].offset.x - 28 });
+        Assert.InRange(clouds.localScale.y, 0.3f, 4);
+
+        Transform spikes = GameObject.Find("RightSpikes").transform;
+        spikes.position = new Vector3(spikes.position.x, -5);
+        Host.Collide(spawner.gameObject, spikes.gameObject, spikes.position);
+        Assert.Equal(-5 + spawner.spikesHeight, spikes.position.y);
+        Host.Collide(spawner.gameObject, spikes.gameObject, spikes.position);
+        Assert.Equal(-5, spikes.position.y);
+    }
+
+    [Fact]
+    public void SceneryFollowsItsShareOfTheClimbAndDrifts()
+    {
+        Play(2);
+        Transform view = View(10);
+        var spawner = Find<SpawnManager>("Spawner");
+        Transform plane = Object.Instantiate(spawner.misc[1]).transform;
+        Transform fish = Object.Instantiate(database.getWorldByName("BUBBLY SEA").prefab.GetComponentInChildren<SpawnManager>().birds[0]).transform;
+        fish.position = new Vector3(-5, 0);
+        fish.GetComponent<fishMovement>().move();
+        PoolManager.instance.ReuseObject(spawner.birds[0], new Vector3(5, 1), Quaternion.identity, 0.65f);
+        Transform bird = Pool(spawner.birds[0])[0].transform;
+        Host.Step();
+        Assert.Equal(right.transform.position.y + 30, plane.position.y, 3);
+        Transform[] moving = { GameObject.Find("Backdrop").transform, GameObject.Find("HotAirBalloon").transform, plane, GameObject.Find("Clouds(Clone)").transform, bird, fish };
+        Vector3[] before = moving.Select(t => t.position).ToArray();
+
+        view.position = new Vector3(-0.64f, 20, -1);
+        Host.Step();
+        Assert.Equal((20 - 9) * 0.6f, moving[0].position.y, 3);
+        Assert.Equal(before[1].y + 10 * 0.8f + 0.02f * 0.4f, moving[1].position.y, 3);
+        Assert.Equal(before[2].x + 0.02f * 3, moving[2].position.x, 3);
+        Assert.Equal(before[2].y + 10 * 0.9f, moving[2].position.y, 3);
+        Assert.Equal(before[3].y + 10 * 0.92f, moving[3].position.y, 3);
+        Assert.Equal(before[4].x - 0.02f * 6.5f, bird.position.x, 3);
+        Assert.Equal(before[4].y, bird.position.y, 3);
+        Assert.Equal(before[5].x + 0.02f * 2, fish.position.x, 3);
+        Assert.Equal(before[5].y - 1, fish.position.y, 3);
+        Assert.Equal(6, fish.GetComponentInChildren<ParticleRenderer>().sortingOrder);
+
+        PoolManager.instance.ReuseObject(spawner.birds[0], new Vector3(-3, 300), Quaternion.identity, 1);
+        Transform high = Pool(spawner.birds[0])[1].transform;
+        Assert.Equal(10, high.GetComponentInChildren<SpriteRenderer>().sortingOrder);
+        Assert.Equal(1.7f, high.localScale.y, 3);
+        Assert.Equal(315, high.position.y, 3);
+    }
+
+    [Fact]
+    public void ShipSoundsOnceItComesNearAndBlowFishBlowUpAfterTheirWait()
+    {
+        Play(2);
+        View(10);
+        var ship = Object.Instantiate(Find<SpawnManager>("Spawner").misc[2]).GetComponent<AudioSource>();
+        Host.Step();
+        Assert.False(ship.isPlaying);
+        View(ship.transform.position.y - 39);
+        Host.Step();
+        Assert.True(ship.isPlaying);
+        Host.Step(30);
+        Assert.False(ship.isPlaying);
+
+        GameObject fish = Object.Instantiate(database.getWorldByName("BUBBLY SEA").prefab.GetComponentInChildren<SpawnManager>().birds[3]);
+        Host.Step(95);
+        Assert.True(Is(fish, 1, "idle"));
+        Host.Step(210);
+        Assert.True(Is(fish, 1, "blowUp"));
+        fish.GetComponent<Animator>().Play("idle", 1);
+        Host.Step(310);
+        Assert.True(Is(fish, 1, "idle"));
+        Host.Step(420);
+        Assert.True(Is(fish, 1, "blowUp"));
+    }
+
+    [Fact]
+    public void SpikesAndSunArePinnedToTheView()
+    {
+        Play(2);
+        foreach (int width in new[] { 1080, 1920 })
+        {
+            Host.SetScreen(width, 1080 + 1920 - width);
+            Host.Step();
+            Camera view = Camera.main;
+            float halfWidth = view.orthographicSize * view.aspect, offset = width < 1920 ? 2 : 1.5f;
+            Vector3 at = view.transform.position;
+            Assert.Equal(at.x + halfWidth - 0.3f, GameObject.Find("RightSpikes").transform.position.x, 3);
+            Assert.Equal(at.x - halfWidth + 0.3f, GameObject.Find("LeftSpikes").transform.position.x, 3);
+            Assert.Equal(at.x - halfWidth + offset * view.aspect, GameObject.Find("Sun").transform.position.x, 3);
+            Assert.Equal(at.y + view.orthographicSize - offset * view.aspect, GameObject.Find("Sun").transform.position.y, 3);
+        }
     }
 }
