@@ -3,13 +3,13 @@
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
+using static Scenes;
 
 int level = args.Length > 0 ? int.Parse(args[0]) : 2;
 Host.Reset("MainMenu");
-Scenes.NameLayers();
-achievementsDatabase database = Scenes.LoadDatabase();
-Scenes.BuildMenu(database);
+NameLayers();
+achievementsDatabase database = LoadDatabase();
+BuildMenu(database);
 Host.Step(10);
 Console.WriteLine("Menu: " + Icon("MusicButton") + ", " + Icon("SoundButton"));
 Click("SoundButton");
@@ -26,7 +26,7 @@ for (int i = 0; i < 500 && SceneManager.GetActiveScene().name != "GameScene"; i+
     Host.Step();
 Console.WriteLine("Scene: " + SceneManager.GetActiveScene().name + ", level " + PlayerPrefs.GetInt("level"));
 
-Scenes.BuildGame(database);
+BuildGame(database);
 Frames(5);
 GameObject ball = GameObject.Find("Ball"), right = GameObject.Find("Player1"), left = GameObject.Find("Player2");
 Host.Tap(Screen.width * 0.75f, 500);
@@ -58,12 +58,6 @@ Frames(30);
 Console.WriteLine("The ball popped: right player " + (right.GetComponent<Animator>().GetCurrentAnimatorStateInfo(1).IsName("p1Lose") ? "loses" : "plays on")
     + ", high score " + PlayerPrefs.GetInt("HighScore" + level));
 GameObject.Find("PSHolder").GetComponent<PSHolder>().DisplayLeaderboards();
-
-static void Click(string name) => GameObject.Find(name).GetComponent<Button>().onClick.Invoke();
-
-static string Label(string name) => GameObject.Find(name).GetComponent<Text>().text;
-
-static string Icon(string name) => GameObject.Find(name).GetComponent<Image>().sprite.name;
 
 // Steps frames, printing the score as it climbs and each achievement as it pops up.
 static void Frames(int count)

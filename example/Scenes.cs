@@ -72,8 +72,9 @@ public static class Scenes
         var achievements = ui.achievementPanel.AddComponent<AchievementController>();
         achievements.database = database;
         achievements.achievementContainer = Make("AchievementContainer", ui.achievementPanel);
-        Grid(achievements.achievementContainer, 600, 400).AddComponent<DynamicGrid>().col = 4;
-        achievements.achievementContainer.GetComponent<DynamicGrid>().row = 2;
+        var grid = Grid(achievements.achievementContainer, 600, 400).AddComponent<DynamicGrid>();
+        grid.col = 4;
+        grid.row = 2;
         achievements.medalContainer = Make("MedalContainer", ui.achievementPanel);
         var spacing = Grid(achievements.medalContainer, 500, 60).AddComponent<DynamicColumnWidth>();
         spacing.enlargeDuration = 120;
@@ -85,12 +86,12 @@ public static class Scenes
         achievements.myAchievementPrefab.AddComponent<achievementClick>();
         achievements.myMedalPrefab = Host.Prefab("Medal");
         achievements.myMedalPrefab.AddComponent<Image>();
-        achievements.worldText = Label("WorldText", ui.achievementPanel).gameObject;
+        achievements.worldText = MakeText("WorldText", ui.achievementPanel).gameObject;
         achievements.enlargedPicture = Make("EnlargedPicture", ui.achievementPanel);
         achievements.enlargedPicture.AddComponent<Image>();
-        achievements.worthText = Label("WorthText", ui.achievementPanel).gameObject;
-        achievements.titleText = Label("TitleText", ui.achievementPanel).gameObject;
-        achievements.descriptionText = Label("DescriptionText", ui.achievementPanel).gameObject;
+        achievements.worthText = MakeText("WorthText", ui.achievementPanel).gameObject;
+        achievements.titleText = MakeText("TitleText", ui.achievementPanel).gameObject;
+        achievements.descriptionText = MakeText("DescriptionText", ui.achievementPanel).gameObject;
         achievements.missingMedal = new Sprite { name = "missing medal" };
         achievements.capturedMedal = new Sprite { name = "captured medal" };
         achievements.hiddenAchievement = new Sprite { name = "hidden" };
@@ -113,10 +114,10 @@ public static class Scenes
     {
         var cameraMovement = MainCamera().AddComponent<CameraMovement>();
         GameObject ball = Make("Ball", null, 8);
-        cameraMovement.Player1 = Player("Player1", "RightPlayer", 3f, ball).AddComponent<P1Animations>().gameObject;
-        cameraMovement.Player2 = Player("Player2", "LeftPlayer", -4.3f, ball).AddComponent<P2Animations>().gameObject;
-        cameraMovement.Player1.GetComponent<P1Animations>().ball = ball;
-        cameraMovement.Player2.GetComponent<P2Animations>().ball = ball;
+        cameraMovement.Player1 = Player("Player1", "RightPlayer", 3f, ball);
+        cameraMovement.Player1.AddComponent<P1Animations>().ball = ball;
+        cameraMovement.Player2 = Player("Player2", "LeftPlayer", -4.3f, ball);
+        cameraMovement.Player2.AddComponent<P2Animations>().ball = ball;
 
         ball.AddComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeAll;
         ball.AddComponent<CircleCollider2D>();
@@ -126,9 +127,9 @@ public static class Scenes
         var ballMovement = ball.AddComponent<BallMovement>();
         ballMovement.deflateAudio = Clip("deflate", 1);
         ballMovement.terminalVelocityHandicap = 1;
-        ballMovement.score = Label("Score");
+        ballMovement.score = MakeText("Score");
         Sound(ballMovement.score.gameObject, "score");
-        ballMovement.scoreShadow = Label("ScoreShadow");
+        ballMovement.scoreShadow = MakeText("ScoreShadow");
         ballMovement.powershotText = Make("Powershot");
         ballMovement.powershotText.AddComponent<Animator>();
 
@@ -139,7 +140,7 @@ public static class Scenes
         popup.myDatabase = database;
         popup.achievementPanelImage = Make("AchievementImage", ballMovement.achievementPanel);
         popup.achievementPanelImage.AddComponent<Image>();
-        popup.achievementPanelName = Label("AchievementName", ballMovement.achievementPanel).gameObject;
+        popup.achievementPanelName = MakeText("AchievementName", ballMovement.achievementPanel).gameObject;
 
         Make("Board", null, 11).AddComponent<BoxCollider2D>();
 
@@ -149,6 +150,13 @@ public static class Scenes
         gameManager.player1 = cameraMovement.Player1;
         gameManager.player2 = cameraMovement.Player2;
     }
+
+    // What a player sees and presses, found by name.
+    public static void Click(string name) => GameObject.Find(name).GetComponent<Button>().onClick.Invoke();
+
+    public static string Label(string name) => GameObject.Find(name).GetComponent<Text>().text;
+
+    public static string Icon(string name) => GameObject.Find(name).GetComponent<Image>().sprite.name;
 
     static GameObject Make(string name, GameObject parent = null, int layer = 0)
     {
@@ -170,7 +178,7 @@ public static class Scenes
 
     static void Sound(GameObject g, string clip) => g.AddComponent<AudioSource>().clip = Clip(clip, 0.5f);
 
-    static Text Label(string name, GameObject parent = null) => Make(name, parent).AddComponent<Text>();
+    static Text MakeText(string name, GameObject parent = null) => Make(name, parent).AddComponent<Text>();
 
     static GameObject Button(string name, GameObject parent, UnityAction onClick)
     {

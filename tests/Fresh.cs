@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -17,8 +16,4 @@ public abstract class Fresh
     }
 
     protected static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
-
-    protected static string Label(string name) => Find<Text>(name).text;
-
-    protected static void Click(string name) => Find<Button>(name).onClick.Invoke();
 }

@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Scenes;
 
 // The game scene as the example builds it, after GameManager has set the world up.
 public class GameTests : Fresh

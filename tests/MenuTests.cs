@@ -7,6 +7,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Scenes;
 
 public class MenuTests : Fresh
 {
@@ -45,8 +46,6 @@ public class MenuTests : Fresh
     }
 
     static bool Active(string name) => Find<Animator>(name).GetBool("isActive");
-
-    static string Icon(string name) => Find<Image>(name).sprite.name;
 
     static void Escape()
     {

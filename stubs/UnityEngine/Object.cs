@@ -40,17 +40,12 @@ namespace UnityEngine
             return (T)copies[original];
         }
 
-        public static Object Instantiate(Object original) => Instantiate<Object>(original);
-
         // Carried out at the end of the current frame.
         public static void Destroy(Object obj) => Host.destroyQueue.Add(obj);
 
         public static void DontDestroyOnLoad(Object target)
         {
-            Transform t = (target as GameObject ?? ((Component)target).gameObject).transform;
-            while (!ReferenceEquals(t.parent, null))
-                t = t.parent;
-            t.gameObject.kept = true;
+            (target as GameObject ?? ((Component)target).gameObject).root.kept = true;
         }
 
         public static T FindObjectOfType<T>() where T : Object =>
@@ -80,7 +75,7 @@ namespace UnityEngine
 
         bool activeInHierarchy => activeSelf && (ReferenceEquals(transform.parent, null) || transform.parent.gameObject.activeInHierarchy);
 
-        GameObject root => ReferenceEquals(transform.parent, null) ? this : transform.parent.gameObject.root;
+        internal GameObject root => ReferenceEquals(transform.parent, null) ? this : transform.parent.gameObject.root;
 
         // In the scene, active and not destroyed: only such objects get messages.
         internal bool live => !destroyed && activeInHierarchy && !root.prefab;
@@ -241,11 +236,7 @@ namespace UnityEngine
         internal double time;
     }
 
-    public class YieldInstruction
-    {
-    }
-
-    public class WaitForSeconds : YieldInstruction
+    public class WaitForSeconds
     {
         internal readonly float seconds;
 
