@@ -7,7 +7,7 @@ public class requiredToUnlockCounter : MonoBehaviour {
     public int worldIndex; //The world's place in the database.
     public GameObject lockedPanel;
 
-    //Shows the medals still needed to unlock the world; once none are, unlocks it, saves and hides the panel.
+    //Shows the medals still needed to unlock the world; once none are, unlocks it, saves, redraws the achievements and hides the panel.
     public void updateRequiredPanel() {
         world myWorld = database.getWorld(worldIndex);
         int remaining = myWorld.requiredToUnlock;
@@ -24,6 +24,7 @@ public class requiredToUnlockCounter : MonoBehaviour {
         if (remaining <= 0) {
             myWorld.locked = false;
             database.saveProgress();
+            FindObjectOfType<AchievementController>().refreshAchievementsPanel();
             lockedPanel.SetActive(false);
         }
     }

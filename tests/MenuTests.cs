@@ -40,6 +40,7 @@ public class MenuTests : Fresh
         Assert.Equal("5/5", Label("Level1Medals"));
         Assert.Equal("1/9", Label("Level2Medals"));
         Assert.Null(GameObject.Find("Level2Lock"));
+        Assert.Equal("Touchdown", Icon("Touchdown"));
         database.getWorld(1).locked = true;
         database.loadProgress();
         Assert.False(database.getWorld(1).locked);
