@@ -18,8 +18,6 @@ namespace UnityEngine
 
         public int GetInstanceID() => id;
 
-        public override string ToString() => name;
-
         public override bool Equals(object other) => ReferenceEquals(this, other);
 
         public override int GetHashCode() => id;
