@@ -33,7 +33,7 @@ public class PoolManager : MonoBehaviour {
             poolHolder.transform.parent = transform;
 
             for (int i = 0; i < poolSize; i++) {
-                GameObject newObject = Instantiate(prefab) as GameObject;
+                GameObject newObject = Instantiate(prefab);
                 poolDictionary[poolKey].Enqueue(newObject);
                 newObject.transform.parent = poolHolder.transform;
                 newObject.SetActive(false);

@@ -164,8 +164,8 @@ public class achievementsDatabase : ScriptableObject {
             for (int b = 0; b < getWorld(a).getAchievementsCount(); b++)
             {
                 // A missing key reads as 0, so achievements never saved load as not obtained.
-                int achivehmentObtained = PlayerPrefs.GetInt("achievementsObtained" + count,0);
-                if (achivehmentObtained == 1)
+                int achievementObtained = PlayerPrefs.GetInt("achievementsObtained" + count,0);
+                if (achievementObtained == 1)
                 {
                     getWorld(a).getAchievement(b).obtained = true;
                 }
